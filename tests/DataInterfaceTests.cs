@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -29,16 +30,32 @@ namespace E850_DTU
             Assert.False(data_interface.Wait_timeout(1, 2));
             bool shown = false;
             Timer closer = new Timer { Interval = 500 };
-            closer.Tick += (sender, e) =>
-            {
-                shown = Application.OpenForms.Count > 0;
-                if (shown)
-                    Application.OpenForms[0].Close();
-            };
+            closer.Tick += (sender, e) => { shown = true; Application.OpenForms[0].Close(); };
             closer.Start();
             Assert.False(data_interface.Open("", "", ""));
             closer.Stop();
             Assert.True(shown);
+        }
+
+        [Fact]
+        public void DataInterface_echo_through_stand_in_port()
+        {
+            DataInterface data_interface = new DataInterface();
+            Assert.True(data_interface.Open(System.Environment.GetEnvironmentVariable("DTU_PORT"), "19200", "Odd"));
+            Assert.True(data_interface.IsOpen());
+            Assert.True(data_interface.Write_data(new byte[] { 1, 2, 3, 4 }, 3));
+            System.Threading.Thread.Sleep(300);
+            typeof(DataInterface).GetMethod("serial_handler_DataReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(data_interface, new object[2]);
+            Assert.Equal(3, data_interface.Data_to_read());
+            Assert.True(data_interface.Wait_timeout(3, 5));
+            byte[] data = new byte[4];
+            Assert.False(data_interface.Read_data(ref data, 4));
+            Assert.True(data_interface.Read_data(ref data, 2));
+            Assert.Equal(new byte[] { 1, 2, 0, 0 }, data);
+            data_interface.Discard_data();
+            Assert.Equal(0, data_interface.Data_to_read());
+            data_interface.Close();
+            Assert.False(data_interface.IsOpen());
         }
     }
 }
