@@ -38,15 +38,15 @@ namespace E850_DTU
         public bool Open(string PortName, string baudratestr, string paritystr)
         {
             int baudrate = 9600;
-            if (baudratestr != "")
-                baudrate = Convert.ToInt32(baudratestr);
-            if (PortName == "")
-                PortName = "COM1";
-            serial_handler.PortName = PortName;
-            serial_handler.BaudRate = baudrate;
-            serial_handler.Parity = ParityGet(paritystr);
             try
             {
+                if (baudratestr != "")
+                    baudrate = Convert.ToInt32(baudratestr);
+                if (PortName == "")
+                    PortName = "COM1";
+                serial_handler.PortName = PortName;
+                serial_handler.BaudRate = baudrate;
+                serial_handler.Parity = ParityGet(paritystr);
                 serial_handler.Open();
             }
             catch(Exception e)

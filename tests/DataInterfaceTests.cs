@@ -32,6 +32,7 @@ namespace E850_DTU
             Timer closer = new Timer { Interval = 500 };
             closer.Tick += (sender, e) => { shown = true; Application.OpenForms[0].Close(); };
             closer.Start();
+            Assert.False(data_interface.Open("", "fast", ""));
             Assert.False(data_interface.Open("", "", ""));
             closer.Stop();
             Assert.True(shown);
