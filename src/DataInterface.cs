@@ -7,8 +7,8 @@ namespace E850_DTU
     class DataInterface
     {
         ushort timer_counter;
-        System.IO.Ports.SerialPort serial_handler = new SerialPort();
-        System.Windows.Forms.Timer timer = new Timer();
+        SerialPort serial_handler = new SerialPort();
+        Timer timer = new Timer();
         RingBuff RX_fifo= new RingBuff(256);
 
         public DataInterface()
@@ -24,15 +24,15 @@ namespace E850_DTU
         {
             timer_counter+=1;
         }
-        System.IO.Ports.Parity ParityGet(string paritystr)
+        Parity ParityGet(string paritystr)
         {
-            Parity result = System.IO.Ports.Parity.None;
+            Parity result = Parity.None;
             if (paritystr == "None")
-                result = System.IO.Ports.Parity.None;
+                result = Parity.None;
             else if (paritystr == "Even")
-                result = System.IO.Ports.Parity.Even;
+                result = Parity.Even;
             else if (paritystr == "Odd")
-                result = System.IO.Ports.Parity.Odd;
+                result = Parity.Odd;
             return result;
         }
         public bool Open(string PortName, string baudratestr, string paritystr)
