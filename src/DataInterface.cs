@@ -110,7 +110,7 @@ namespace E850_DTU
             {
                 data[i] = (byte)serial_handler.ReadByte();
             }
-            RX_fifo.FIFO_Write(data, (ushort)data.Length);
+            RX_fifo.FIFO_Write(data, data.Length);
 
         }
     }
